@@ -328,6 +328,43 @@ namespace LorleVan
             }
         }
 
+        /// <summary>
+        /// Merges the records into the template at templatePath, or into the active document when
+        /// it is "", producing a new document. Only merge fields that are fields of the module are
+        /// asked for in the data source. An opened template is closed unsaved so it can be deleted.
+        /// </summary>
+        public void doMailMerge(string dataSourcePath, XmlNode moduleFields, string recordIds, string templatePath)
+        {
+            object missing = System.Type.Missing;
+            Microsoft.Office.Interop.Word.Document doc = WordApplication.ActiveDocument;
+            if (templatePath != "")
+            {
+                object FileName = templatePath;
+                doc = WordApplication.Documents.Open(ref FileName, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing);
+            }
+            System.Collections.Generic.List<string> fieldList = new System.Collections.Generic.List<string>();
+            foreach (Microsoft.Office.Interop.Word.Field field in doc.Fields)
+            {
+                if (field.Type == Microsoft.Office.Interop.Word.WdFieldType.wdFieldMergeField)
+                {
+                    string fieldId = MergeFieldToText(field.Code.Text);
+                    if (isinNewFormat(fieldId, moduleFields) && !fieldList.Contains(fieldId))
+                        fieldList.Add(fieldId);
+                }
+            }
+            AddInLoader.getDataSource(dataSourcePath, recordIds, string.Join(",", fieldList));
+            doc.MailMerge.MainDocumentType = Microsoft.Office.Interop.Word.WdMailMergeMainDocType.wdFormLetters;
+            doc.MailMerge.OpenDataSource(dataSourcePath, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing);
+            doc.MailMerge.Destination = Microsoft.Office.Interop.Word.WdMailMergeDestination.wdSendToNewDocument;
+            object Pause = false;
+            doc.MailMerge.Execute(ref Pause);
+            if (templatePath != "")
+            {
+                object SaveChanges = false;
+                doc.Close(ref SaveChanges, ref missing, ref missing);
+            }
+        }
+
 
 
         /// <summary>
