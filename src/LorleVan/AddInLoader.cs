@@ -323,7 +323,7 @@ namespace LorleVan
             }
             else if (returnStr.Contains("Success"))
                 ok = true;
-            wordHandler.deleteFile(AppFolderConstants.TemplateFolder + "\\" + tempName);
+            wordHandler.deleteFile(tempName);
             return ok;
         }
 
@@ -431,6 +431,8 @@ namespace LorleVan
                 XmlNode ModuleFields = evdezaHandler.getFields();
                 string dataSourcePath = DataSrcName + RandomNumber+".csv";                
                 dataSourcePath = AppFolderConstants.TemplateFolder + "\\" + dataSourcePath;                
+                // Merging the document being built is the first use of the folder when nothing was saved or downloaded before.
+                Directory.CreateDirectory(AppFolderConstants.TemplateFolder);
                 // Value 1 merges into the current document with no template; any other value uses
                 // the downloaded template, which is deleted after merging.
                 if (Create_Merge == 1)

@@ -1,0 +1,101 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Linq;
+using AlbeVik;
+using Xunit;
+
+namespace LorleVan.Tests
+{
+    public class CrmTests
+    {
+        private static void setText(string text)
+        {
+            AddInLoader.wordApplication.ActiveDocument.Content.Text = text;
+        }
+
+        [Fact]
+        public void TemplatesUploadOnceEachUpToTheLimitAndDownloadAgain()
+        {
+            Host.Start();
+            Host.SignIn();
+            AddInLoader.Modules = new EvdezaCRMHandler().getModules();
+            AddInLoader.setLastSelectedModule("Contacts");
+            setText("Dear { MERGEFIELD Last_Name }");
+
+            Assert.True(AddInLoader.UploadTemplate("Letter", ".docx", "first"));
+            Assert.Empty(Directory.GetFiles(AppFolderConstants.TemplateFolder));
+            Assert.Contains("MessageBoxForm", Assert.Single(Host.Dialogs(() => Assert.False(AddInLoader.UploadTemplate("Letter", ".docx", "again")))));
+            for (int i = 2; i <= 5; i++)
+                Assert.True(AddInLoader.UploadTemplate("Letter" + i, ".doc", ""));
+            Assert.Contains(Properties.Resources.MsgBox_FileExceeds, Assert.Single(Host.Dialogs(() => Assert.False(AddInLoader.UploadTemplate("Letter6", ".doc", "")))));
+
+            DataTable templates = AddInLoader.LoadTemplateListBox("Contacts");
+            Assert.Equal(5, templates.Rows.Count);
+            DataRow letter = templates.Select("TemplateName = 'Letter.docx'").Single();
+            AddInLoader.downloadTemplate(letter["TemplateID"].ToString(), "Letter.docx");
+            string saved = Directory.GetFiles(AppFolderConstants.TemplateFolder).Single();
+            Assert.Equal("Letter" + AddInLoader.RandomNumber + ".docx", Path.GetFileName(saved.Replace('\\', '/')));
+            Assert.Equal("Dear { MERGEFIELD Last_Name }", File.ReadAllText(saved));
+        }
+
+        [Fact]
+        public void DataSourceHoldsTheChosenRecordsAndFields()
+        {
+            Host.Start();
+            Host.SignIn();
+            AddInLoader.Modules = new EvdezaCRMHandler().getModules();
+            AddInLoader.setLastSelectedModule("Leads");
+            string path = Path.Combine(Path.GetTempPath(), "datasource.csv");
+
+            AddInLoader.getDataSource(path, "1004,1001,", "Last_Name,Company");
+
+            Assert.Equal(new[] { "Last_Name,Company", "Silva,\"Smith, Jones & Co\"", "Doe,Acme Ltd" }, File.ReadAllLines(path));
+        }
+
+        [Fact]
+        public void SignInTokensRefreshAndAreRevokedOnSignOut()
+        {
+            Host.Start();
+            Forms.LoginForm.keepsignedin = true;
+            try
+            {
+                string reply = Host.SignIn();
+                EvdezaCRMHandler crm = new EvdezaCRMHandler();
+                Assert.True(crm.loginToCRM(reply));
+                Assert.Equal("demo.user@example.com", EvdezaCRMHandler.EvdezaUserName);
+
+                // An access token older than an hour is refreshed through the accounts server.
+                string old = CrmLoginHandler.access_token;
+                XMLDoc login = new XMLDoc();
+                login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
+                login.AddChild("//logindtls", "time", ((DateTime.Now - DateTime.MinValue).TotalMilliseconds - 3700000).ToString());
+                login.Savefile();
+                Assert.NotEqual(old, CrmLoginHandler.access_token);
+                Assert.NotEmpty(crm.getModules());
+
+                // The licence is refused, so neither sign-in nor the stored sign-in gets through.
+                Assert.False(AddInLoader.signIntoCRM(reply));
+                Assert.False(CrmLoginHandler.CheckSignin());
+
+                WordRibbon.DisableLogIn();
+                ThisAddIn.myCustomTaskPane.Visible = true;
+                string refresh = CrmLoginHandler.refresh_token;
+                Host.Dialogs(() => Globals.Ribbons.WordRibbon.SignOut.ToolStripItem.PerformClick());
+
+                Assert.False(ThisAddIn.myCustomTaskPane.Visible);
+                Assert.True(Globals.Ribbons.WordRibbon.SignIn.Enabled);
+                Assert.False(Globals.Ribbons.WordRibbon.Create.Enabled);
+                login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
+                Assert.Null(login.GetNode("//logindtls"));
+                string refused = crm.urlAccess(UrlConstantClass.https + AppFolderConstants.AccountUrl + "oauth/v2/token?", "grant_type=refresh_token&refresh_token=" + refresh);
+                Assert.Equal("invalid_code", crm.getJSonValue(refused, "error"));
+            }
+            finally
+            {
+                Forms.LoginForm.keepsignedin = false;
+            }
+        }
+    }
+}
