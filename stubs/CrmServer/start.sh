@@ -8,7 +8,7 @@ URL=https://crm.evdeza.com/crm/
 mkdir -p cert
 if [ ! -f cert/cert.pem ] || [ ! -f cert/key.pem ]; then
   openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=crm.evdeza.com" \
-    -keyout cert/key.pem -out cert/cert.pem -quiet \
+    -keyout cert/key.pem -out cert/cert.pem \
     -addext "subjectAltName=DNS:crm.evdeza.com,DNS:accounts.evdeza.com" \
     -addext "basicConstraints=critical,CA:TRUE" \
     -addext "keyUsage=critical,digitalSignature,keyEncipherment,keyCertSign" \
