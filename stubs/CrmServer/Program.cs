@@ -7,9 +7,8 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.Json;
 
-var certPath = Environment.GetEnvironmentVariable("CRM_CERT") ?? "cert/cert.pem";
-var keyPath = Environment.GetEnvironmentVariable("CRM_KEY") ?? "cert/key.pem";
-var pem = X509Certificate2.CreateFromPemFile(certPath, keyPath);
+// start.sh hands in the certificate and key it made.
+var pem = X509Certificate2.CreateFromPemFile(Environment.GetEnvironmentVariable("CRM_CERT")!, Environment.GetEnvironmentVariable("CRM_KEY")!);
 var cert = X509CertificateLoader.LoadPkcs12(pem.Export(X509ContentType.Pkcs12), null);
 
 var data = JsonSerializer.Deserialize<Data>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")),
