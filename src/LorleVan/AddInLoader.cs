@@ -431,7 +431,7 @@ namespace LorleVan
                 XmlNode ModuleFields = evdezaHandler.getFields();
                 string dataSourcePath = DataSrcName + RandomNumber+".csv";                
                 dataSourcePath = AppFolderConstants.TemplateFolder + "\\" + dataSourcePath;                
-                // Merging the document being built is the first use of the folder when nothing was saved or downloaded before.
+                // Merging the document being built may be the folder's first use.
                 Directory.CreateDirectory(AppFolderConstants.TemplateFolder);
                 // Value 1 merges into the current document with no template; any other value uses
                 // the downloaded template, which is deleted after merging.

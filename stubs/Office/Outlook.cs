@@ -1,5 +1,5 @@
 // Stand-in for the host's Outlook interop, declaring only the members the add-in calls.
-// Nothing is mailed: Send only marks the item as sent.
+// Nothing is mailed.
 
 namespace Microsoft.Office.Interop.Outlook
 {
@@ -22,9 +22,7 @@ namespace Microsoft.Office.Interop.Outlook
         public string Subject { get; set; }
         public string Body { get; set; }
         public Attachments Attachments { get; } = new Attachments();
-        public bool Sent { get; private set; }
-
-        public void Send() { Sent = true; }
+        public void Send() { }
     }
 
     public class Attachments
