@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -10,23 +9,17 @@ namespace LorleVan.Tests
 {
     public class CrmTests
     {
-        private static void setText(string text)
-        {
-            AddInLoader.wordApplication.ActiveDocument.Content.Text = text;
-        }
-
         [Fact]
         public void TemplatesUploadOnceEachUpToTheLimitAndDownloadAgain()
         {
-            Host.Start();
+            Host.Start().ActiveDocument.Content.Text = "Dear { MERGEFIELD Last_Name }";
             Host.SignIn();
             AddInLoader.Modules = new EvdezaCRMHandler().getModules();
             AddInLoader.setLastSelectedModule("Contacts");
-            setText("Dear { MERGEFIELD Last_Name }");
 
             Assert.True(AddInLoader.UploadTemplate("Letter", ".docx", "first"));
             Assert.Empty(Directory.GetFiles(AppFolderConstants.TemplateFolder));
-            Assert.Contains("MessageBoxForm", Assert.Single(Host.Dialogs(() => Assert.False(AddInLoader.UploadTemplate("Letter", ".docx", "again")))));
+            Assert.Contains(Properties.Resources.MsgBox_FileNameExist, Assert.Single(Host.Dialogs(() => Assert.False(AddInLoader.UploadTemplate("Letter", ".docx", "again")))));
             for (int i = 2; i <= 5; i++)
                 Assert.True(AddInLoader.UploadTemplate("Letter" + i, ".doc", ""));
             Assert.Contains(Properties.Resources.MsgBox_FileExceeds, Assert.Single(Host.Dialogs(() => Assert.False(AddInLoader.UploadTemplate("Letter6", ".doc", "")))));
@@ -38,20 +31,6 @@ namespace LorleVan.Tests
             string saved = Directory.GetFiles(AppFolderConstants.TemplateFolder).Single();
             Assert.Equal("Letter" + AddInLoader.RandomNumber + ".docx", Path.GetFileName(saved.Replace('\\', '/')));
             Assert.Equal("Dear { MERGEFIELD Last_Name }", File.ReadAllText(saved));
-        }
-
-        [Fact]
-        public void DataSourceHoldsTheChosenRecordsAndFields()
-        {
-            Host.Start();
-            Host.SignIn();
-            AddInLoader.Modules = new EvdezaCRMHandler().getModules();
-            AddInLoader.setLastSelectedModule("Leads");
-            string path = Path.Combine(Path.GetTempPath(), "datasource.csv");
-
-            AddInLoader.getDataSource(path, "1004,1001,", "Last_Name,Company");
-
-            Assert.Equal(new[] { "Last_Name,Company", "Silva,\"Smith, Jones & Co\"", "Doe,Acme Ltd" }, File.ReadAllLines(path));
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace LorleVan.Tests
         private const string Letter = "Hello { MERGEFIELD First_Name } from { MERGEFIELD Company }";
         private const string Merged = "Hello Jane from Acme Ltd\nHello Ahmed from Smith, Jones & Co";
 
-        private static Forms.PanelUserControl openLeads(Word.Application word, bool merge)
+        private static Forms.PanelUserControl openLeads(bool merge)
         {
             Host.SignIn();
             AddInLoader.Modules = new EvdezaCRMHandler().getModules();
@@ -35,7 +35,7 @@ namespace LorleVan.Tests
         public void CreateInsertsModuleFieldsAndSavesTheTemplate()
         {
             Word.Application word = Host.Start();
-            Forms.PanelUserControl pane = openLeads(word, false);
+            Forms.PanelUserControl pane = openLeads(false);
             Assert.Equal(new[] { "Lead Information", "Address Information" }, pane.GroupCombo.Items.Cast<string>());
             Assert.Equal("First Name", pane.FieldList.GetItemText(pane.FieldList.Items[0]));
 
@@ -62,7 +62,7 @@ namespace LorleVan.Tests
         public void MergeFillsTheChosenTemplateWithTheChosenRecords()
         {
             Word.Application word = Host.Start();
-            Forms.PanelUserControl pane = openLeads(word, true);
+            Forms.PanelUserControl pane = openLeads(true);
             word.ActiveDocument.Content.Text = Letter;
             Assert.True(AddInLoader.UploadTemplate("Greeting", ".docx", ""));
             word.ActiveDocument.Content.Text = "";
@@ -81,7 +81,7 @@ namespace LorleVan.Tests
         public void MergeFillsTheDocumentBeingBuilt()
         {
             Word.Application word = Host.Start();
-            Forms.PanelUserControl pane = openLeads(word, false);
+            Forms.PanelUserControl pane = openLeads(false);
             word.ActiveDocument.Content.Text = Letter;
 
             pane.ButtonMergeRecords.PerformClick();
@@ -93,8 +93,8 @@ namespace LorleVan.Tests
         [Fact]
         public void RecordsPageBy50AndNarrowBySearch()
         {
-            Word.Application word = Host.Start();
-            Forms.PanelUserControl pane = openLeads(word, false);
+            Host.Start();
+            Forms.PanelUserControl pane = openLeads(false);
             pane.ButtonMergeRecords.PerformClick();
             Assert.Equal(50, pane.RecordGrid.Rows.Count);
             Assert.Equal("1 to 50", pane.LblRange.Text);
