@@ -90,15 +90,7 @@ namespace Microsoft.Office.Tools.Ribbon
 
     public class RibbonUIEventArgs : EventArgs { }
 
-    public class RibbonControlEventArgs : EventArgs
-    {
-        public RibbonControlEventArgs(RibbonControl control)
-        {
-            Control = control;
-        }
-
-        public RibbonControl Control { get; }
-    }
+    public class RibbonControlEventArgs : EventArgs { }
 
     public class RibbonFactory
     {
@@ -183,7 +175,7 @@ namespace Microsoft.Office.Tools.Ribbon
         public RibbonButton()
         {
             item.TextImageRelation = TextImageRelation.ImageAboveText;
-            item.Click += (sender, e) => Click?.Invoke(this, new RibbonControlEventArgs(this));
+            item.Click += (sender, e) => Click?.Invoke(this, new RibbonControlEventArgs());
         }
 
         public override ToolStripItem ToolStripItem { get { return item; } }
