@@ -175,7 +175,18 @@ namespace Microsoft.Office.Tools.Ribbon
         public RibbonButton()
         {
             item.TextImageRelation = TextImageRelation.ImageAboveText;
-            item.Click += (sender, e) => Click?.Invoke(this, new RibbonControlEventArgs());
+            item.Click += (sender, e) =>
+            {
+                // Word drops an error from an add-in's handler and goes on.
+                try
+                {
+                    Click?.Invoke(this, new RibbonControlEventArgs());
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine(ex);
+                }
+            };
         }
 
         public override ToolStripItem ToolStripItem { get { return item; } }

@@ -37,44 +37,55 @@ namespace LorleVan.Tests
         public void SignInTokensRefreshAndAreRevokedOnSignOut()
         {
             Host.Start();
-            Forms.LoginForm.keepsignedin = true;
-            try
-            {
-                string reply = Host.SignIn();
-                EvdezaCRMHandler crm = new EvdezaCRMHandler();
-                Assert.True(crm.loginToCRM(reply));
-                Assert.Equal("demo.user@example.com", EvdezaCRMHandler.EvdezaUserName);
+            string reply = Host.SignIn();
+            EvdezaCRMHandler crm = new EvdezaCRMHandler();
+            Assert.True(crm.loginToCRM(reply));
+            Assert.Equal("demo.user@example.com", EvdezaCRMHandler.EvdezaUserName);
 
-                // An access token older than an hour is refreshed through the accounts server.
-                string old = CrmLoginHandler.access_token;
-                XMLDoc login = new XMLDoc();
-                login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
-                login.AddChild("//logindtls", "time", ((DateTime.Now - DateTime.MinValue).TotalMilliseconds - 3700000).ToString());
-                login.Savefile();
-                Assert.NotEqual(old, CrmLoginHandler.access_token);
-                Assert.NotEmpty(crm.getModules());
+            // An access token older than an hour is refreshed through the accounts server.
+            string old = CrmLoginHandler.access_token;
+            XMLDoc login = new XMLDoc();
+            login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
+            login.AddChild("//logindtls", "time", ((DateTime.Now - DateTime.MinValue).TotalMilliseconds - 3700000).ToString());
+            login.Savefile();
+            Assert.NotEqual(old, CrmLoginHandler.access_token);
+            Assert.NotEmpty(crm.getModules());
 
-                // The licence is refused, so neither sign-in nor the stored sign-in gets through.
-                Assert.False(AddInLoader.signIntoCRM(reply));
-                Assert.False(CrmLoginHandler.CheckSignin());
+            // The licence is refused, so neither sign-in nor the stored sign-in gets through.
+            Assert.False(AddInLoader.signIntoCRM(reply));
+            Assert.False(CrmLoginHandler.CheckSignin());
 
-                WordRibbon.DisableLogIn();
-                ThisAddIn.myCustomTaskPane.Visible = true;
-                string refresh = CrmLoginHandler.refresh_token;
-                Host.Dialogs(() => Globals.Ribbons.WordRibbon.SignOut.ToolStripItem.PerformClick());
+            WordRibbon.DisableLogIn();
+            ThisAddIn.myCustomTaskPane.Visible = true;
+            string refresh = CrmLoginHandler.refresh_token;
+            Host.Dialogs(() => Globals.Ribbons.WordRibbon.SignOut.ToolStripItem.PerformClick());
 
-                Assert.False(ThisAddIn.myCustomTaskPane.Visible);
-                Assert.True(Globals.Ribbons.WordRibbon.SignIn.Enabled);
-                Assert.False(Globals.Ribbons.WordRibbon.Create.Enabled);
-                login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
-                Assert.Null(login.GetNode("//logindtls"));
-                string refused = crm.urlAccess(UrlConstantClass.https + AppFolderConstants.AccountUrl + "oauth/v2/token?", "grant_type=refresh_token&refresh_token=" + refresh);
-                Assert.Equal("invalid_code", crm.getJSonValue(refused, "error"));
-            }
-            finally
-            {
-                Forms.LoginForm.keepsignedin = false;
-            }
+            Assert.False(ThisAddIn.myCustomTaskPane.Visible);
+            Assert.True(Globals.Ribbons.WordRibbon.SignIn.Enabled);
+            Assert.False(Globals.Ribbons.WordRibbon.Create.Enabled);
+            login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
+            Assert.Null(login.GetNode("//logindtls"));
+            string refused = crm.urlAccess(UrlConstantClass.https + AppFolderConstants.AccountUrl + "oauth/v2/token?", "grant_type=refresh_token&refresh_token=" + refresh);
+            Assert.Equal("invalid_code", crm.getJSonValue(refused, "error"));
+        }
+
+        [Fact]
+        public void StoredLoginIsRemovedWhenTheLicenceIsRefused()
+        {
+            Host.Start();
+            Host.SignIn();
+            AddInLoader.AppConf.AddChild("zohocrm", "logindtls");
+            AddInLoader.AppConf.AddChild("//logindtls", "authtoken", Crypt.Encrypt("stored-token", "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256));
+            AddInLoader.AppConf.AddChild("//logindtls", "uid", Crypt.Encrypt("demo.user@example.com", "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 3, "IV_PLACEHOLDER16", 256));
+            AddInLoader.AppConf.Savefile();
+
+            string refusal = Assert.Single(Host.Dialogs(() => Assert.False(AddInLoader.checkSignedIn())));
+            Assert.Contains(string.Format(Properties.Resources.MsgBox_CantLogin, UrlConstantClass.productName), refusal);
+            XMLDoc conf = new XMLDoc();
+            conf.CreateRLoadXMLDoc("", AppFolderConstants.AppConf);
+            Assert.Null(conf.GetNode("//logindtls"));
+
+            Assert.Empty(Host.Dialogs(() => Assert.False(AddInLoader.checkSignedIn())));
         }
     }
 }

@@ -62,7 +62,7 @@ namespace LorleVan.Tests
             finally
             {
                 form.Dispose();
-                Forms.LoginForm.keepsignedin = false;
+                Forms.LoginForm.keepsignedin = true;
             }
         }
 

@@ -27,6 +27,22 @@ namespace LorleVan.Tests
         }
 
         [Fact]
+        public void CrmUrlIsTheAccountUrlUnlessOneIsGivenOrItIsTheDefault()
+        {
+            Host.Start();
+            AddInLoader.setCrmURL("crm.example.eu/crm/", "accounts.example.eu/");
+            Assert.Equal("crm.example.eu/crm/", AppFolderConstants.EvdezaCRMUrl);
+            Assert.Equal("accounts.example.eu/", AppFolderConstants.AccountUrl);
+
+            AddInLoader.setCrmURL("crm.example.in/crm/");
+            Assert.Equal("crm.example.in/crm/", AppFolderConstants.AccountUrl);
+
+            AddInLoader.setCrmURL(UrlConstantClass.crmurl);
+            Assert.Equal(UrlConstantClass.crmurl, AppFolderConstants.EvdezaCRMUrl);
+            Assert.Equal(UrlConstantClass.iamurl, AppFolderConstants.AccountUrl);
+        }
+
+        [Fact]
         public void SignInStopsWhileTheOfficePluginIsInstalled()
         {
             Host.Start("EvdezaCRM Plugin for Microsoft Office");

@@ -8,7 +8,7 @@ namespace LorleVan.Forms
     public partial class LoginForm : Form
     {
         // Whether CrmLoginHandler stores the tokens in the login file.
-        public static bool keepsignedin;
+        public static bool keepsignedin = true;
 
         public LoginForm()
         {
