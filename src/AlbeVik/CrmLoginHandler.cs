@@ -78,8 +78,10 @@ namespace AlbeVik
                     }
                     else
                     {
+                        Access_token = "";
                         Access_token = RefreshAccessToken();
-                        SaveAccessToken();
+                        if (Access_token != "")
+                            SaveAccessToken();
                     }
                 }
                 catch (Exception ex)
@@ -189,8 +191,8 @@ namespace AlbeVik
                         //set the URL to user's region url..
                         AppFolderConstants.WriteLog("Other DC detected," + evdezaCRMHandler.getJSonValue(response, "user_location"));
                         XMLDoc evdezaLoginUpdate = new XMLDoc();
-                        String accountUrl = "";
-                        String crmUrl = "";
+                        String accountUrl = AppFolderConstants.AccountUrl;
+                        String crmUrl = AppFolderConstants.EvdezaCRMUrl;
                         if (evdezaCRMHandler.getJSonValue(response, "user_location").Equals("eu"))
 
                         {
@@ -341,6 +343,7 @@ namespace AlbeVik
             evdezaLogin.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
             evdezaLogin.DeleteNode("//logindtls");
             evdezaLogin.Savefile();
+            Refresh_token = Access_token = time = "";
             return true;
 
         }

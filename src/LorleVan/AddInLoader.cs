@@ -406,13 +406,13 @@ namespace LorleVan
 
         public static void downloadTemplate(string TempId, string TempName)
         {
-            // The name is expected to have exactly one dot; RandomNumber is inserted before the
-            // extension so the local copy does not clash with other files. With no dot, extn[1]
-            // throws.
+            // RandomNumber is inserted after the name's first part and before its extension (the
+            // part after the last dot) so the local copy does not clash with other files. With no
+            // dot, there is no extension and the name is doubled.
             string[] extn = TempName.Split(new char[] { '.' });
             // TempSaveAs is kept in a static field because MergeRocords later merges from this
             // downloaded file and deletes it.
-            TempSaveAs = extn[0] + RandomNumber + "." + extn[1];
+            TempSaveAs = extn[0] + RandomNumber + "." + extn[extn.Length - 1];
             AppFolderConstants.CreateTemplateFolder();
             TempSaveAs = AppFolderConstants.TemplateFolder + "\\" + TempSaveAs;
             evdezaHandler.downloadTemplateFromCRM(TempId, TempName, TempSaveAs);

@@ -509,7 +509,7 @@ namespace LorleVan
             // needs no re-encoding.
             using (MemoryStream stream = new MemoryStream(Encoding.Unicode.GetBytes(jsonString)))
             {
-                XmlDictionaryReaderQuotas quotas = new XmlDictionaryReaderQuotas();
+                XmlDictionaryReaderQuotas quotas = XmlDictionaryReaderQuotas.Max;
 
                 xmlDocObj = new XmlDocument();
                 xmlDocObj.Load(JsonReaderWriterFactory.CreateJsonReader(stream, quotas));
@@ -720,9 +720,16 @@ namespace LorleVan
         public static string SanitizeXmlString(string xml)
         {
             StringBuilder buffer = new StringBuilder(xml.Length);
-            foreach (char c in xml)
+            for (int i = 0; i < xml.Length; i++)
             {
-                if (System.Xml.XmlConvert.IsXmlChar(c))
+                char c = xml[i];
+                // A character outside the Basic Multilingual Plane, such as an emoji, is a valid
+                // surrogate pair of two chars, each of which fails IsXmlChar alone.
+                if (i + 1 < xml.Length && System.Xml.XmlConvert.IsXmlSurrogatePair(xml[i + 1], c))
+                {
+                    buffer.Append(c).Append(xml[++i]);
+                }
+                else if (System.Xml.XmlConvert.IsXmlChar(c))
                 {
                     if (c.Equals('à'))
                     {

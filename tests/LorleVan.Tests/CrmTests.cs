@@ -67,6 +67,19 @@ namespace LorleVan.Tests
             Assert.Null(login.GetNode("//logindtls"));
             string refused = crm.urlAccess(UrlConstantClass.https + AppFolderConstants.AccountUrl + "oauth/v2/token?", "grant_type=refresh_token&refresh_token=" + refresh);
             Assert.Equal("invalid_code", crm.getJSonValue(refused, "error"));
+            Assert.Empty(CrmLoginHandler.access_token);
+
+            // A refresh the accounts server refuses gives no token and keeps the old time, so the
+            // next call tries again.
+            CrmLoginHandler.refresh_token = refresh;
+            CrmLoginHandler.access_token = old;
+            login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
+            string expired = ((DateTime.Now - DateTime.MinValue).TotalMilliseconds - 3700000).ToString();
+            login.AddChild("//logindtls", "time", expired);
+            login.Savefile();
+            Assert.Empty(CrmLoginHandler.access_token);
+            login.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
+            Assert.Equal(expired, login.GetValue("//logindtls/time"));
         }
 
         [Fact]

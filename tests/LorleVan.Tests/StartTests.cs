@@ -75,6 +75,17 @@ namespace LorleVan.Tests
 
             Assert.True(form.IsDisposed);
             Assert.Contains("Error while sending logs", Host.Log());
+
+            // With no user name known, the login name typed into the opened box is sent.
+            EvdezaCRMHandler.EvdezaUserName = "";
+            form = new Forms.SendLog();
+            form.Show();
+            Assert.True(form.TxtLoginID.Enabled);
+            form.TxtLoginID.Text = "typed.user@example.com";
+            form.TxtProblem.Text = "merge fails";
+            form.ButtonSend.PerformClick();
+            Assert.Equal("Evdeza CRM Word add-in log from typed.user@example.com", form.TxtSubject.Text);
+            Assert.EndsWith("User: typed.user@example.com", form.TxtMessage.Text);
         }
     }
 }

@@ -60,6 +60,13 @@ namespace LorleVan.Forms
                 return;
             }
 
+            // With no known user name, the subject and message end on the login name typed here.
+            if (EvdezaCRMHandler.EvdezaUserName == "")
+            {
+                TxtSubject.Text += TxtLoginID.Text.Trim();
+                TxtMessage.Text += TxtLoginID.Text.Trim();
+            }
+
             WordHandler.sendLog_supportTicket(TxtSubject.Text.Trim(), TxtMessage.Text.Trim());
 
             Close();
