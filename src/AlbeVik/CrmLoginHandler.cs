@@ -78,6 +78,7 @@ namespace AlbeVik
                     }
                     else
                     {
+                        // Cleared first, so a refresh that throws is logged below and no expired token is returned.
                         Access_token = "";
                         Access_token = RefreshAccessToken();
                         if (Access_token != "")
