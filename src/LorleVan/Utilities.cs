@@ -4,11 +4,9 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Text;
 using System.IO;
-using System.Xml;
 using System.Runtime.Serialization.Json;
 using System.Globalization;
 using System.Security.Cryptography.X509Certificates;
-using System.Text;
 
 namespace LorleVan
 {
@@ -146,7 +144,6 @@ namespace LorleVan
 
 
 }
-///////////////----------------------------utils------------///////////
 namespace LorleVan
 {
     class UrlConstantClass
