@@ -20,51 +20,44 @@ namespace LorleVan
         public static string Encrypt(string passtext, string passPhrase, string saltV, string hashstring, int Iterations, string initVect, int keysize)
         {
             string functionReturnValue = null;
-            Array ivBytes = null;
             try
             {
-                Array saltValueBytes = null;
                 // The IV comes from the ASCII bytes of initVect, so it must be exactly one block
                 // long (16 ASCII characters for Rijndael's default 128-bit block) or
                 // CreateEncryptor throws and an empty string is returned.
-                ivBytes = Encoding.ASCII.GetBytes(initVect);
-                saltValueBytes = Encoding.ASCII.GetBytes(saltV);
+                byte[] ivBytes = Encoding.ASCII.GetBytes(initVect);
+                byte[] saltValueBytes = Encoding.ASCII.GetBytes(saltV);
 
-                Array plainTextBytes = null;
-                plainTextBytes = Encoding.UTF8.GetBytes(passtext);
+                byte[] plainTextBytes = Encoding.UTF8.GetBytes(passtext);
 
 #pragma warning disable SYSLIB0041
-                System.Security.Cryptography.PasswordDeriveBytes password = new System.Security.Cryptography.PasswordDeriveBytes(passPhrase, (byte[])saltValueBytes, hashstring, Iterations);
+                System.Security.Cryptography.PasswordDeriveBytes password = new System.Security.Cryptography.PasswordDeriveBytes(passPhrase, saltValueBytes, hashstring, Iterations);
 
 #pragma warning restore SYSLIB0041
 
-                byte[] keyBytes = null;
                 // keysize is in bits and GetBytes takes bytes, so 256 gives a 32-byte key; Decrypt
                 // must be called with the same passphrase, salt, hash name, iteration count and
                 // key size or it derives a different key.
-                keyBytes = password.GetBytes(keysize / 8);
+                byte[] keyBytes = password.GetBytes(keysize / 8);
 
                 System.Security.Cryptography.RijndaelManaged symmetricKey = new System.Security.Cryptography.RijndaelManaged();
                 symmetricKey.Mode = System.Security.Cryptography.CipherMode.CBC;
 
-                System.Security.Cryptography.ICryptoTransform encryptor = null;
-                encryptor = symmetricKey.CreateEncryptor((byte[])keyBytes, (byte[])ivBytes);
+                System.Security.Cryptography.ICryptoTransform encryptor = symmetricKey.CreateEncryptor(keyBytes, ivBytes);
 
-                MemoryStream memoryStream = null;
-                memoryStream = new MemoryStream();
+                MemoryStream memoryStream = new MemoryStream();
                 System.Security.Cryptography.CryptoStream cryptoStream = new System.Security.Cryptography.CryptoStream(memoryStream, encryptor, System.Security.Cryptography.CryptoStreamMode.Write);
-                cryptoStream.Write((byte[])plainTextBytes, 0, plainTextBytes.Length);
+                cryptoStream.Write(plainTextBytes, 0, plainTextBytes.Length);
                 // FlushFinalBlock writes the padded last block; reading the memory stream before
                 // this call would drop it.
                 cryptoStream.FlushFinalBlock();
 
-                byte[] cipherTextBytes = null;
-                cipherTextBytes = memoryStream.ToArray();
+                byte[] cipherTextBytes = memoryStream.ToArray();
 
                 memoryStream.Close();
                 cryptoStream.Close();
 
-                functionReturnValue = Convert.ToBase64String((byte[])cipherTextBytes);
+                functionReturnValue = Convert.ToBase64String(cipherTextBytes);
             }
             catch (Exception exc)
             {
@@ -81,53 +74,45 @@ namespace LorleVan
         public static string Decrypt(string cipherText, string passPhrase, string saltValue, string hashAlgorithm, int passwordIterations, string initVector, int keySize)
         {
             string functionReturnValue = null;
-            Array initVectorBytes = null;
             try
             {
-                Array saltValueBytes = null;
-                initVectorBytes = Encoding.ASCII.GetBytes(initVector);
-                saltValueBytes = Encoding.ASCII.GetBytes(saltValue);
+                byte[] initVectorBytes = Encoding.ASCII.GetBytes(initVector);
+                byte[] saltValueBytes = Encoding.ASCII.GetBytes(saltValue);
 
-                byte[] cipherTextBytes = null;
                 // cipherText must be the Base64 produced by Encrypt; null or malformed input
                 // throws here and ends in the catch.
-                cipherTextBytes = Convert.FromBase64String(cipherText);
+                byte[] cipherTextBytes = Convert.FromBase64String(cipherText);
 
 #pragma warning disable SYSLIB0041
-                System.Security.Cryptography.PasswordDeriveBytes password = new System.Security.Cryptography.PasswordDeriveBytes(passPhrase, (byte[])saltValueBytes, hashAlgorithm, passwordIterations);
+                System.Security.Cryptography.PasswordDeriveBytes password = new System.Security.Cryptography.PasswordDeriveBytes(passPhrase, saltValueBytes, hashAlgorithm, passwordIterations);
 #pragma warning restore SYSLIB0041
 
-                byte[] keyBytes = null;
-                keyBytes = password.GetBytes(keySize / 8);
+                byte[] keyBytes = password.GetBytes(keySize / 8);
 
                 System.Security.Cryptography.RijndaelManaged symmetricKey = new System.Security.Cryptography.RijndaelManaged();
                 symmetricKey.Mode = System.Security.Cryptography.CipherMode.CBC;
 
-                System.Security.Cryptography.ICryptoTransform decryptor = null;
-                decryptor = symmetricKey.CreateDecryptor((byte[])keyBytes, (byte[])initVectorBytes);
+                System.Security.Cryptography.ICryptoTransform decryptor = symmetricKey.CreateDecryptor(keyBytes, initVectorBytes);
 
-                MemoryStream memoryStream = null;
-                memoryStream = new MemoryStream((byte[])cipherTextBytes);
+                MemoryStream memoryStream = new MemoryStream(cipherTextBytes);
 
                 System.Security.Cryptography.CryptoStream cryptoStream = new System.Security.Cryptography.CryptoStream(memoryStream, decryptor, System.Security.Cryptography.CryptoStreamMode.Read);
 
-                Array plainTextBytes = null;
                 // The buffer is sized from the ciphertext length; CBC padding makes plaintext no
                 // longer than ciphertext, so one Read call has room for every decrypted byte, e.g.
                 // 32 cipher bytes give a 33-byte buffer for at most 31 plain bytes.
-                plainTextBytes = new byte[cipherTextBytes.Length + 1];
+                byte[] plainTextBytes = new byte[cipherTextBytes.Length + 1];
 
-                int decryptedByteCount = 0;
                 // A single Read is relied on to return all plaintext; a stream that returned fewer
                 // bytes per call would truncate the result.
-                decryptedByteCount = cryptoStream.Read((byte[])plainTextBytes, 0, plainTextBytes.Length);
+                int decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
 
                 memoryStream.Close();
                 cryptoStream.Close();
 
                 // Only the first decryptedByteCount bytes are decoded, so the unused tail of the
                 // oversized buffer never reaches the returned string.
-                functionReturnValue = Encoding.UTF8.GetString((byte[])plainTextBytes, 0, decryptedByteCount);
+                functionReturnValue = Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount);
 
             }
 
