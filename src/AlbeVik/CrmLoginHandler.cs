@@ -8,7 +8,7 @@ namespace AlbeVik
 {
     class CrmLoginHandler
     {
-        static EvdezaCRMHandler obj;
+        static EvdezaCRMHandler crmHandler;
         LoginForm form;
 
 
@@ -29,7 +29,7 @@ namespace AlbeVik
         Action callback;
         public CrmLoginHandler()
         {
-            obj = new EvdezaCRMHandler();
+            crmHandler = new EvdezaCRMHandler();
             evdezaLogin.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
 
         }
@@ -103,38 +103,38 @@ namespace AlbeVik
 
         public bool initiateLogin(LoginForm Lform, Action callback)
         {
-            XMLDoc evdezaLogin = new XMLDoc();
-            evdezaLogin.CreateRLoadXMLDoc("zohologin", AppFolderConstants.AppConf);
-            if (evdezaLogin.GetNode("//iamurl").InnerText != "accounts.localzoho.com/")
+            XMLDoc appConf = new XMLDoc();
+            appConf.CreateRLoadXMLDoc("zohologin", AppFolderConstants.AppConf);
+            if (appConf.GetNode("//iamurl").InnerText != "accounts.localzoho.com/")
             {
-                evdezaLogin.DeleteNode("//iamurl");
-                evdezaLogin.AddChild("", "iamurl", "accounts.evdeza.com/", false);
-                evdezaLogin.DeleteNode("//crmurl");
-                evdezaLogin.AddChild("", "crmurl", "zohoapis.com/crm/", false);
-                evdezaLogin.Savefile();
+                appConf.DeleteNode("//iamurl");
+                appConf.AddChild("", "iamurl", "accounts.evdeza.com/", false);
+                appConf.DeleteNode("//crmurl");
+                appConf.AddChild("", "crmurl", "zohoapis.com/crm/", false);
+                appConf.Savefile();
             }
             else
             {
                 Client_id = "LOCAL_CLIENT_ID_PLACEHOLDER";
                 Client_secret = "LOCAL_CLIENT_SECRET_PLACEHOLDER";
             }
-            AppFolderConstants.LoadURL(evdezaLogin);
+            AppFolderConstants.LoadURL(appConf);
             form = Lform;
 
             #region devicerequest
-            var smanurl = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
-            smanurl.Append("oauth/v3/device/code?");
+            var url = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
+            url.Append("oauth/v3/device/code?");
             System.Text.StringBuilder param = new System.Text.StringBuilder();
             param.Append("scope=" + Scope);
             param.Append("&client_id=" + Client_id);
             param.Append("&grant_type=" + Grant_type_device_request);
             param.Append("&access_type=offline");
-            String response = obj.urlAccess(smanurl.ToString(), param.ToString(), null, null);
-            String usercode = obj.getJSonValue(response, "user_code");
+            String response = crmHandler.urlAccess(url.ToString(), param.ToString(), null, null);
+            String usercode = crmHandler.getJSonValue(response, "user_code");
             if (usercode != "")
             {
 
-                String devicecode = obj.getJSonValue(response, "device_code");
+                String devicecode = crmHandler.getJSonValue(response, "device_code");
                 String usercode64 = EvdezaCRMHandler.Base64Encode(usercode);
                 System.Diagnostics.Process.Start(UrlConstantClass.https + AppFolderConstants.AccountUrl + "oauth/v3/device/setCode?closebrswr=true&devcode=" + usercode64);
                 this.callback = callback;
@@ -155,8 +155,8 @@ namespace AlbeVik
 
         void GetToken(String device_code)
         {
-            var smanurl = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
-            smanurl.Append("oauth/v3/device/token?");
+            var url = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
+            url.Append("oauth/v3/device/token?");
             System.Text.StringBuilder param = new System.Text.StringBuilder();
             param.Append("scope=" + Scope);
             param.Append("&client_id=" + Client_id);
@@ -169,12 +169,12 @@ namespace AlbeVik
             {
                 Thread.Sleep(10000);
 
-                String response = evdezaCRMHandler.urlAccess(smanurl.ToString(), param.ToString(), null, null);
-                String access1 = evdezaCRMHandler.getJSonValue(response, "refresh_token");
+                String response = evdezaCRMHandler.urlAccess(url.ToString(), param.ToString(), null, null);
+                String newRefreshToken = evdezaCRMHandler.getJSonValue(response, "refresh_token");
 
-                if (access1 != "")
+                if (newRefreshToken != "")
                 {
-                    refresh_token = access1;
+                    refresh_token = newRefreshToken;
                     access_token = evdezaCRMHandler.getJSonValue(response, "access_token");
                     time = (DateTime.Now - DateTime.MinValue).TotalMilliseconds.ToString();
                     form.Executeui(() =>
@@ -191,7 +191,7 @@ namespace AlbeVik
                     {
                         //set the URL to user's region url..
                         AppFolderConstants.WriteLog("Other DC detected," + evdezaCRMHandler.getJSonValue(response, "user_location"));
-                        XMLDoc evdezaLoginUpdate = new XMLDoc();
+                        XMLDoc appConf = new XMLDoc();
                         String accountUrl = AppFolderConstants.AccountUrl;
                         String crmUrl = AppFolderConstants.EvdezaCRMUrl;
                         if (evdezaCRMHandler.getJSonValue(response, "user_location").Equals("eu"))
@@ -210,15 +210,15 @@ namespace AlbeVik
                             crmUrl = "zohoapis.com.au/crm/";
                             accountUrl = "accounts.evdeza.com.au/";
                         }
-                        evdezaLoginUpdate.CreateRLoadXMLDoc("zohologin", AppFolderConstants.AppConf);
-                        evdezaLoginUpdate.DeleteNode("//iamurl");
-                        evdezaLoginUpdate.AddChild("", "iamurl", accountUrl, false);
-                        evdezaLoginUpdate.DeleteNode("//crmurl");
-                        evdezaLoginUpdate.AddChild("", "crmurl", crmUrl, false);
-                        evdezaLoginUpdate.Savefile();
-                        AppFolderConstants.LoadURL(evdezaLoginUpdate);
-                        smanurl = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
-                        smanurl.Append("oauth/v3/device/token?");
+                        appConf.CreateRLoadXMLDoc("zohologin", AppFolderConstants.AppConf);
+                        appConf.DeleteNode("//iamurl");
+                        appConf.AddChild("", "iamurl", accountUrl, false);
+                        appConf.DeleteNode("//crmurl");
+                        appConf.AddChild("", "crmurl", crmUrl, false);
+                        appConf.Savefile();
+                        AppFolderConstants.LoadURL(appConf);
+                        url = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
+                        url.Append("oauth/v3/device/token?");
                         param = new System.Text.StringBuilder();
                         param.Append("scope=" + Scope);
                         param.Append("&client_id=" + Client_id);
@@ -296,17 +296,15 @@ namespace AlbeVik
 
         private static String RefreshAccessToken()
         {
-            EvdezaCRMHandler evdezaHandler = new EvdezaCRMHandler();
-            var smanurl = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
-            smanurl.Append("oauth/v2/token?");
+            var url = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
+            url.Append("oauth/v2/token?");
             System.Text.StringBuilder param = new System.Text.StringBuilder();
             param.Append("refresh_token=" + refresh_token);
             param.Append("&client_id=" + Client_id);
             param.Append("&client_secret=" + Client_secret);
             param.Append("&grant_type=" + Grant_type_refresh_token);
-            String response = evdezaHandler.urlAccess(smanurl.ToString(), param.ToString());
-            String access = evdezaHandler.getJSonValue(response, "access_token");
-            return access;
+            String response = evdezaHandler.urlAccess(url.ToString(), param.ToString());
+            return evdezaHandler.getJSonValue(response, "access_token");
         }
         public static void SaveAccessToken()
         {
@@ -335,12 +333,12 @@ namespace AlbeVik
         }
         public static bool LogoutFromCrm()
         {
-            System.Text.StringBuilder smanurl = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
+            System.Text.StringBuilder url = new System.Text.StringBuilder(UrlConstantClass.https + AppFolderConstants.AccountUrl);
             System.Text.StringBuilder param = new System.Text.StringBuilder();
-            smanurl.Append("oauth/v2/token/revoke?");
-            obj = new EvdezaCRMHandler();
+            url.Append("oauth/v2/token/revoke?");
+            crmHandler = new EvdezaCRMHandler();
             param.Append("token=" + refresh_token);
-            String response = obj.urlAccess(smanurl.ToString(), param.ToString());
+            crmHandler.urlAccess(url.ToString(), param.ToString());
             evdezaLogin.CreateRLoadXMLDoc("zohologin", AppFolderConstants.EvdezaLogin);
             evdezaLogin.DeleteNode("//logindtls");
             evdezaLogin.Savefile();
