@@ -144,12 +144,10 @@ namespace LorleVan
         }
         public static bool checkSignedIn()
         {
-            string loginDtls = "";
-            string uName = "";
-            loginDtls = AppConf.GetValue("//authtoken");
+            string loginDtls = AppConf.GetValue("//authtoken");
             if (loginDtls == "")
                 return false;
-            uName = AppConf.GetValue("//uid");
+            string uName = AppConf.GetValue("//uid");
             // Both stored values are encrypted with the same fixed parameters; an empty result
             // from either is treated as unusable login details and the stored login node is
             // removed so the next start asks again.
@@ -236,18 +234,18 @@ namespace LorleVan
         }
 
         //to load last selected module if there
-        public static void SetModuleSelected(ComboBox Module_Combo2)
+        public static void SetModuleSelected(ComboBox Module_Combo)
         {
             // Falls back to the first item when no module was saved or the saved one is no longer
             // in Modules; this throws if the combo is empty.
             if (!AppFolderConstants.LastSelectedModule.Equals("") && Modules[AppFolderConstants.LastSelectedModule] != null)
             {
-                Module_Combo2.SelectedItem = Modules[AppFolderConstants.LastSelectedModule];
+                Module_Combo.SelectedItem = Modules[AppFolderConstants.LastSelectedModule];
                 // DoEvents lets the SelectedIndexChanged handlers run before the caller continues.
                 System.Windows.Forms.Application.DoEvents();
             }
             else
-                Module_Combo2.SelectedIndex = 0;
+                Module_Combo.SelectedIndex = 0;
         }
 
         //method to return system module names from user module names
@@ -356,9 +354,9 @@ namespace LorleVan
                 // the previous start, so index 1 moves forward 50 records and -1 moves back 50.
                 // Example: start 1, index 1 gives 51; then index -1 gives 1 again.
                 cvRecordsStartingIndex = (index * 50) + cvRecordsStartingIndex;
-                XmlNodeList getRecordNode = evdezaHandler.getCustomViewRecord(cvRecordsStartingIndex, SearchString, CustomViewTable[SelectedCV].ToString()).XmlDocObj.DocumentElement.ChildNodes;
+                XmlNodeList recordNodes = evdezaHandler.getCustomViewRecord(cvRecordsStartingIndex, SearchString, CustomViewTable[SelectedCV].ToString()).XmlDocObj.DocumentElement.ChildNodes;
                 CVRecords_DataGrid.Rows.Clear();
-                foreach (XmlNode xn in getRecordNode)
+                foreach (XmlNode xn in recordNodes)
                 {
                     XmlAttribute entityID = xn.Attributes[EvdezaCRMHandler.EntityIDString];
                     // Rows without the entity id attribute or without a child node are skipped, so
@@ -410,7 +408,7 @@ namespace LorleVan
             // part after the last dot) so the local copy does not clash with other files. With no
             // dot, there is no extension and the name is doubled.
             string[] extn = TempName.Split(new char[] { '.' });
-            // TempSaveAs is kept in a static field because MergeRocords later merges from this
+            // TempSaveAs is kept in a static field because MergeRecords later merges from this
             // downloaded file and deletes it.
             TempSaveAs = extn[0] + RandomNumber + "." + extn[extn.Length - 1];
             AppFolderConstants.CreateTemplateFolder();
@@ -418,7 +416,7 @@ namespace LorleVan
             evdezaHandler.downloadTemplateFromCRM(TempId, TempName, TempSaveAs);
         }
         
-        public static void MergeRocords(ArrayList SelectedRecords, int Create_Merge)
+        public static void MergeRecords(ArrayList SelectedRecords, int Create_Merge)
         {
             try
             {
@@ -449,7 +447,7 @@ namespace LorleVan
             }
             catch(Exception e)
             {
-                AppFolderConstants.WriteError("Error in MergeRocords", e);
+                AppFolderConstants.WriteError("Error in MergeRecords", e);
             }
         }
 

@@ -170,10 +170,10 @@ namespace LorleVan.Forms
             if (mergeMode)
             {
                 AddInLoader.downloadTemplate(TemplateList.SelectedValue.ToString(), TemplateList.Text);
-                AddInLoader.MergeRocords(ids, 2);
+                AddInLoader.MergeRecords(ids, 2);
             }
             else
-                AddInLoader.MergeRocords(ids, 1);
+                AddInLoader.MergeRecords(ids, 1);
         }
     }
 }
