@@ -113,12 +113,12 @@ namespace LorleVan {
             if (AlbeVik.CrmLoginHandler.CheckSignin()) {
                 DisableLogIn();
                 AppFolderConstants.WriteLog("Already Logged In", false);
-                var resp = new EvdezaCRMHandler();
-                if (resp.bLicenseCheck()) {
+                var evdezaHandler = new EvdezaCRMHandler();
+                if (evdezaHandler.bLicenseCheck()) {
                     AppFolderConstants.WriteLog("User Auto Signed in : " + EvdezaCRMHandler.EvdezaUserName, false);
                     // Modules are stored before the pane opens so the panel has them when
                     // setCreateTemplateDefault runs.
-                    AddInLoader.Modules = resp.getModules();
+                    AddInLoader.Modules = evdezaHandler.getModules();
                     ThisAddIn.myCustomTaskPane.Visible = true;
                     ThisAddIn.PanelUserControl.setCreateTemplateDefault();
                 }
